@@ -71,6 +71,7 @@ namespace oblavia.afl9x12_75
         public MainControl()
         {
             HasImages = false;
+            m_ModName = Properties.Resources.modulename;
         }
 
         #region settings

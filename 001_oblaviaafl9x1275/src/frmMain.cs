@@ -451,6 +451,7 @@ namespace oblavia.afl9x12_75
 			this.ClientSize = new System.Drawing.Size(826, 484);
 			this.Name = "frmMain";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+			this.Load += new System.EventHandler(this.frmMain_Load);
 			pAfl.ResumeLayout(false);
 			pAfl.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pbSymbol)).EndInit();

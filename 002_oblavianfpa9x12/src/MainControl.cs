@@ -4,7 +4,6 @@ using System.Configuration;
 using System.Drawing;
 using System.IO;
 using oblavia.nfpa9x12.Properties;
-using printlib;
 
 namespace oblavia.nfpa9x12
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using oblavia.nfpa9x12.Properties;
-using printlib;
 
 namespace oblavia.nfpa9x12
 {

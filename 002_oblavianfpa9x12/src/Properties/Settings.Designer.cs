@@ -75,9 +75,9 @@ namespace oblavia.nfpa9x12.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public global::printlib.DatabasePathCollection databaseHistory {
+        public global::oblavia.DatabasePathCollection databaseHistory {
             get {
-                return ((global::printlib.DatabasePathCollection)(this["databaseHistory"]));
+                return ((global::oblavia.DatabasePathCollection)(this["databaseHistory"]));
             }
             set {
                 this["databaseHistory"] = value;

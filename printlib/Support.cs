@@ -1,0 +1,140 @@
+using System;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Svg;
+
+namespace oblavia
+{
+    public static class MonoSupport
+    {
+        public static bool IsRunningOnMono
+        {
+            get { return Type.GetType("Mono.Runtime") != null; }
+        }
+
+        /// <summary>
+        /// Share of the page height by which a label turned onto the page is moved under Mono.
+        /// Mono 6.8 reports the page height in the units it draws in, so the whole height is used
+        /// (tried with the cups-pdf printer).
+        /// </summary>
+        public static float TranslateCorrection
+        {
+            get { return 1f; }
+        }
+
+        /// <summary>
+        /// Chooses the printer that was used last, if it is still installed.
+        /// </summary>
+        public static void AssignPreferredPrinter(PrinterSettings settings, string printer)
+        {
+            if (PrinterSettings.InstalledPrinters.Cast<string>().Contains(printer))
+            {
+                settings.PrinterName = printer;
+            }
+        }
+    }
+
+    public static class Extensions
+    {
+        /// <summary>
+        /// A printer graphics that measures in points draws hundredths of an inch too large: it is
+        /// scaled by factor (0.72 = 72 / 100). One that measures in hundredths, as Mono 6.8's
+        /// does, stays as it is.
+        /// </summary>
+        public static void SetTranslateFactor(this Graphics g, float factor)
+        {
+            if (g.PageUnit == GraphicsUnit.Point)
+            {
+                g.ScaleTransform(factor, factor);
+            }
+        }
+
+        public static void DrawText(this Graphics g, string text, Font font, Brush brush, RectangleF r, StringFormat format)
+        {
+            g.DrawString(text, font, brush, r, format);
+        }
+
+        /// <summary>
+        /// Saves the user settings under Mono, whose Save writes a setting that was never read as
+        /// an empty value: each one is read first.
+        /// </summary>
+        public static void SaveMono(this ApplicationSettingsBase settings)
+        {
+            foreach (SettingsProperty p in settings.Properties)
+            {
+                object read = settings[p.Name];
+            }
+            settings.Save();
+        }
+
+        public static void SaveXPlat(this ApplicationSettingsBase settings)
+        {
+            if (MonoSupport.IsRunningOnMono) settings.SaveMono();
+            else settings.Save();
+        }
+
+        /// <summary>
+        /// The dbPath that the newest of the releases 1.5.1.3 to 1.5.5.3 kept in its user.config, in
+        /// the version folder beside this version's; an empty string where there is none.
+        /// </summary>
+        public static string Get1_5_1_3To1_5_5_3DbPath(this ApplicationSettingsBase settings)
+        {
+            DirectoryInfo versions = new FileInfo(ConfigurationManager.OpenExeConfiguration(
+                ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath).Directory.Parent;
+            Version v = null;
+            string file = versions.Exists ? versions.GetDirectories()
+                .Where(d => Version.TryParse(d.Name, out v) && v >= new Version(1, 5, 1, 3) && v <= new Version(1, 5, 5, 3))
+                .OrderBy(d => Version.Parse(d.Name)).Select(d => Path.Combine(d.FullName, "user.config"))
+                .LastOrDefault(File.Exists) : null;
+            if (file == null) return "";
+            XmlDocument config = new XmlDocument();
+            config.Load(file);
+            XmlNode value = config.SelectSingleNode("//userSettings/*/setting[@name='dbPath']/value");
+            return value == null ? "" : value.InnerText;
+        }
+    }
+
+    /// <summary>
+    /// An SVG drawing; it turns into a bitmap of its own size where an Image is wanted.
+    /// </summary>
+    public class SvgImage
+    {
+        private readonly SvgDocument document;
+
+        public SvgImage(byte[] svg)
+        {
+            using (MemoryStream stream = new MemoryStream(svg))
+            {
+                document = SvgDocument.Open<SvgDocument>(stream);
+            }
+        }
+
+        public static implicit operator Image(SvgImage svg)
+        {
+            return svg.document.Draw();
+        }
+    }
+}
+
+namespace oblavia.Properties
+{
+    public static class Resources
+    {
+        public static byte[] Danger_white_svg
+        {
+            get
+            {
+                using (Stream s = typeof(Resources).Assembly.GetManifestResourceStream("Danger_white.svg"))
+                using (MemoryStream m = new MemoryStream())
+                {
+                    s.CopyTo(m);
+                    return m.ToArray();
+                }
+            }
+        }
+    }
+}
