@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Xml;
 using Svg;
 
@@ -17,9 +18,9 @@ namespace oblavia
         }
 
         /// <summary>
-        /// Share of the page height by which a label turned onto the page is moved under Mono.
-        /// Mono 6.8 reports the page height in the units it draws in, so the whole height is used
-        /// (tried with the cups-pdf printer).
+        /// Share of the page height by which a label turned onto the page is moved under Mono:
+        /// Mono 6.8 draws shapes and images in hundredths of an inch as the page bounds are given,
+        /// so the whole height (tried with the cups-pdf printer).
         /// </summary>
         public static float TranslateCorrection
         {
@@ -40,21 +41,32 @@ namespace oblavia
 
     public static class Extensions
     {
+        private static readonly ConditionalWeakTable<Graphics, StrongBox<float>> translateFactors =
+            new ConditionalWeakTable<Graphics, StrongBox<float>>();
+
         /// <summary>
-        /// A printer graphics that measures in points draws hundredths of an inch too large: it is
-        /// scaled by factor (0.72 = 72 / 100). One that measures in hundredths, as Mono 6.8's
-        /// does, stays as it is.
+        /// Mono's printer graphics draws text at 1 / 0.72 of its place and size (points taken for
+        /// hundredths of an inch); DrawText on this graphics scales both by factor to make up for it.
         /// </summary>
         public static void SetTranslateFactor(this Graphics g, float factor)
         {
-            if (g.PageUnit == GraphicsUnit.Point)
-            {
-                g.ScaleTransform(factor, factor);
-            }
+            translateFactors.Remove(g);
+            translateFactors.Add(g, new StrongBox<float>(factor));
         }
 
+        /// <summary>
+        /// DrawString in a rectangle, scaled by the graphics' translate factor where one is set;
+        /// then the text is not clipped, since Mono clips at the unscaled rectangle.
+        /// </summary>
         public static void DrawText(this Graphics g, string text, Font font, Brush brush, RectangleF r, StringFormat format)
         {
+            StrongBox<float> f;
+            if (translateFactors.TryGetValue(g, out f))
+            {
+                r = new RectangleF(r.X * f.Value, r.Y * f.Value, r.Width * f.Value, r.Height * f.Value);
+                font = new Font(font.FontFamily, font.Size * f.Value, font.Style, font.Unit);
+                format.FormatFlags |= StringFormatFlags.NoClip;
+            }
             g.DrawString(text, font, brush, r, format);
         }
 

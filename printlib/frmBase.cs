@@ -162,6 +162,7 @@ namespace oblavia
 
         private void save()
         {
+            ValidateChildren();
             if (!testData()) return;
             T label = getLabel();
             mc.saveLabel(label);
@@ -238,6 +239,7 @@ namespace oblavia
 
         private void print(bool preview)
         {
+            ValidateChildren();
             if (!testData()) return;
             PrintDialog dialog = new PrintDialog { PrinterSettings = pDoc.PrinterSettings };
             if (!preview && dialog.ShowDialog() != DialogResult.OK) return;

@@ -18,11 +18,12 @@ namespace oblavia
             pnlSymbols = new Panel();
         protected internal WinLabel lblSpecific = new WinLabel(), lblReactivity = new WinLabel(), lblFire = new WinLabel(),
             lblHealth = new WinLabel(), lblMSDS = new WinLabel { Text = "See the MSDS for more information" },
-            lblOrganHazards = new WinLabel(), lblHealthHazards = new WinLabel(), lblOH = new WinLabel { Text = "Organ Hazards:" },
+            lblOrganHazards = new WinLabel { Font = new Font("Arial", 9.75F) }, lblHealthHazards = new WinLabel { Font = new Font("Arial", 9.75F) }, lblOH = new WinLabel { Text = "Organ Hazards:" },
             lblHH = new WinLabel { Text = "Health Hazards:" }, lblSignalWord = new WinLabel(), lblCAS = new WinLabel { Text = "CAS #" },
             lblName = new WinLabel(), lblPPE = new WinLabel(), lblStorage = new WinLabel(), lblComments = new WinLabel { Text = "Comments:" };
-        protected internal Button btnEditOrganHazards = new Button { Text = "Edit..." }, btnEditHealthHazards = new Button { Text = "Edit..." },
-            btnEditImages = new Button { Text = "Images...", AutoSize = true };
+        protected internal Button btnEditOrganHazards = new Button { Text = "Edit", Size = new Size(40, 22), Font = new Font("Arial", 8.25F) },
+            btnEditHealthHazards = new Button { Text = "Edit", Size = new Size(40, 22), Font = new Font("Arial", 8.25F) },
+            btnEditImages = new Button { Text = "Images..." };
         protected internal PictureBox imgSpecificRating = new PictureBox(), sym1 = new PictureBox(), sym2 = new PictureBox(),
             sym3 = new PictureBox(), sym4 = new PictureBox(), sym5 = new PictureBox(), sym6 = new PictureBox(),
             sym7 = new PictureBox(), sym8 = new PictureBox();
@@ -40,6 +41,7 @@ namespace oblavia
         protected frmNfpa()
         {
             pnlSymbols.Controls.AddRange(new Control[] { sym1, sym2, sym3, sym4, sym5, sym6, sym7, sym8 });
+            side.Controls.Add(btnEditImages);
             addLabelControls();
             foreach (WinLabel l in new[] { lblName, lblHealthHazards, lblOrganHazards }) l.AutoSize = false;
             viewMenu.DropDownItems.Add(symbolsMenuItem);
@@ -69,13 +71,12 @@ namespace oblavia
         protected abstract void hideSymbols();
 
         /// <summary>
-        /// Moves the label below the menu, puts btnEditImages into the side column right of it
-        /// and sizes the form to hold both.
+        /// Moves the label below the menu, the side column with btnEditImages right of it, and
+        /// sizes the form to hold both.
         /// </summary>
         protected void arrangeControls()
         {
             panel1.Top = menu.Bottom;
-            side.Controls.Add(btnEditImages);
             side.Location = new Point(panel1.Right + 6, panel1.Top);
             ClientSize = new Size(side.Right + 4, panel1.Bottom + 4);
         }
@@ -119,6 +120,7 @@ namespace oblavia
             swap(edit, lblName, txtName, lblHealth, nudHealth, lblFire, nudFire, lblReactivity, nudReactivity,
                 lblSpecific, clbSpecific, imgSpecificRating, clbSpecific);
             cboSignalWord.Visible = btnEditHealthHazards.Visible = btnEditOrganHazards.Visible = edit;
+            btnEditOrganHazards.BringToFront();
             btnEditImages.Visible = false;
         }
 
@@ -172,6 +174,7 @@ namespace oblavia
             pDoc.DefaultPageSettings.PaperSize = new PaperSize(mc.ModuleName, lbl.Width, lbl.Height);
             pDoc.PrintPage += delegate (object sender, PrintPageEventArgs e)
             {
+                if (MonoSupport.IsRunningOnMono && !((PrintDocument)sender).PrintController.IsPreview) e.Graphics.SetTranslateFactor(0.72f);
                 e.Graphics.TranslateTransform(mc.XOffset, mc.YOffset);
                 e.Graphics.DrawImage(BackgroundSvg, new Rectangle(Point.Empty, mc.DieSize));
                 e.Graphics.ScaleTransform(1 / magnification, 1 / magnification);
