@@ -71,14 +71,14 @@ namespace oblavia
         }
 
         /// <summary>
-        /// Saves the user settings under Mono, whose Save writes a setting that was never read as
-        /// an empty value: each one is read first.
+        /// Saves the user settings under Mono, whose Save writes a setting that still holds its
+        /// default value as an empty value: each one is set to its value first.
         /// </summary>
         public static void SaveMono(this ApplicationSettingsBase settings)
         {
             foreach (SettingsProperty p in settings.Properties)
             {
-                object read = settings[p.Name];
+                settings[p.Name] = settings[p.Name];
             }
             settings.Save();
         }

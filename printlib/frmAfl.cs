@@ -136,6 +136,12 @@ namespace oblavia
             lblDanger.Font = new Font(lblDanger.Font.FontFamily, size, lblDanger.Font.Style);
         }
 
+        public override void setFonts(string font)
+        {
+            base.setFonts(font);
+            scaleDanger();
+        }
+
         protected override DataTable labelList()
         {
             return mc.query("SELECT Id, EquipmentId AS name FROM afl WHERE Project = @p0 ORDER BY 2", cboProject.Text);

@@ -172,7 +172,7 @@ namespace oblavia
             setMode(viewMode);
         }
 
-        public void setFonts(string font)
+        public virtual void setFonts(string font)
         {
             setFonts(labelPanel, font);
         }
