@@ -251,7 +251,7 @@ namespace oblavia
         /// <summary>
         /// A new pDoc for the printer and the label, on a page of the label's size turned upright.
         /// </summary>
-        protected virtual void SetupPrintDocument(string printerName, T lbl)
+        protected internal virtual void SetupPrintDocument(string printerName, T lbl)
         {
             printLabel = lbl;
             pDoc = new PrintDocument();

@@ -167,7 +167,7 @@ namespace oblavia
         /// The label at full size on a page of the label's size: the background to the die size,
         /// the panel's shown content scaled up from magnification, moved by the offsets.
         /// </summary>
-        protected override void SetupPrintDocument(string printerName, nfpa lbl)
+        protected internal override void SetupPrintDocument(string printerName, nfpa lbl)
         {
             base.SetupPrintDocument(printerName, lbl);
             pDoc.DefaultPageSettings.Landscape = false;
