@@ -33,7 +33,7 @@ namespace oblavia
         protected internal NumericUpDown nudHealth = new NumericUpDown { Maximum = 4 }, nudReactivity = new NumericUpDown { Maximum = 4 },
             nudFire = new NumericUpDown { Maximum = 4 };
         protected internal CheckedListBox clbSpecific = new CheckedListBox { CheckOnClick = true };
-        protected internal ToolStripMenuItem symbolsMenuItem = new ToolStripMenuItem("&Symbols, else comments") { CheckOnClick = true };
+        protected internal ToolStripMenuItem symbolsMenuItem = new ToolStripMenuItem("&Symbols, else comments") { Checked = true };
         protected float magnification;
         protected bool showComments;
         private string images = "";
@@ -47,8 +47,9 @@ namespace oblavia
             viewMenu.DropDownItems.Add(symbolsMenuItem);
             symbolsMenuItem.Click += delegate
             {
-                if (symbolsMenuItem.Checked) showSymbols();
+                if (showComments) showSymbols();
                 else hideSymbols();
+                symbolsMenuItem.Checked = !showComments;
             };
             btnEditHealthHazards.Click += delegate { editText(lblHealthHazards); };
             btnEditOrganHazards.Click += delegate { editText(lblOrganHazards); };
