@@ -72,6 +72,8 @@ public class StartTests
         File.WriteAllText(old, string.Format(oldSettings, db));
         string config = StartProgram(home);
         Assert.Contains("<value>" + db + "</value>", File.ReadAllText(config));
+        // Settings still at their defaults are saved with their values, not empty.
+        Assert.Contains("<value>Arial</value>", File.ReadAllText(config));
 
         File.WriteAllText(old, string.Format(oldSettings, "/missing.db"));
         File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "(UpgradeRequired\"[^>]*>\\s*<value>)False", "${1}True"));
