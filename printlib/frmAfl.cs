@@ -85,9 +85,10 @@ namespace oblavia
 
         protected void setLanguages(string[] languages)
         {
+            string language = mc.DefaultLanguage;
             cboLanguage.Items.Clear();
             cboLanguage.Items.AddRange(languages);
-            cboLanguage.SelectedItem = mc.DefaultLanguage;
+            cboLanguage.SelectedItem = language;
         }
 
         /// <summary>
@@ -131,7 +132,9 @@ namespace oblavia
         {
             if (dangerFontSize == 0) dangerFontSize = lblDanger.Font.Size;
             float size = dangerFontSize;
-            while (size > 8 && TextRenderer.MeasureText(lblDanger.Text, new Font(lblDanger.Font.FontFamily, size, lblDanger.Font.Style)).Width > lblDanger.Width)
+            Size text;
+            while (size > 8 && ((text = TextRenderer.MeasureText(lblDanger.Text, new Font(lblDanger.Font.FontFamily, size, lblDanger.Font.Style))).Width > lblDanger.Width
+                || text.Height > lblDanger.Height))
                 size--;
             lblDanger.Font = new Font(lblDanger.Font.FontFamily, size, lblDanger.Font.Style);
         }
@@ -151,7 +154,7 @@ namespace oblavia
         {
             string project = cboProject.Text;
             setProjectNames(mc.Projects);
-            cboProject.Text = project;
+            if (cboProject.Items.Contains(project)) cboProject.Text = project;
             base.reloadLists();
         }
 
