@@ -17,6 +17,7 @@ public class StartTests
     {
         Afl.frmMain f = Helpers.StartAfl(Helpers.NewDatabase());
         Assert.Equal(DisplayMode.FullLabel, f.CurrentMode);
+        Assert.True(f.txtEquipmentid.ReadOnly && !f.cmbVacShock.Visible && f.lblVacShock.Visible);
         Assert.Equal(9, f.listViewPPE.Items.Count);
         Assert.Equal(new object[] { "English", "Spanish" }, f.cboLanguage.Items.Cast<object>());
         Assert.Equal("English", f.cboLanguage.Text);
