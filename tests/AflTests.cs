@@ -44,13 +44,13 @@ public class AflTests
         f.txtEquipmentid.Text = "12";
         Helpers.Answer(() => f.btnSave.PerformClick(), d => d.Close());
         Assert.Equal(0L, Helpers.Scalar(db, "SELECT COUNT(*) FROM afl"));
-        f.txtEquipmentid.Text = "x-AB1";
+        f.txtEquipmentid.Text = "AB1";
         f.nudDangerLevel.Value = 2;
         f.listViewPPE.Items[0].Checked = true;
         f.btnSave.PerformClick();
-        Assert.Equal("Plant B|x-AB1|2|1", Helpers.Scalar(db, "SELECT Project || '|' || EquipmentId || '|' || DangerLevel || '|' || PPE FROM afl"));
+        Assert.Equal("Plant B|AB1|2|1", Helpers.Scalar(db, "SELECT Project || '|' || EquipmentId || '|' || DangerLevel || '|' || PPE FROM afl"));
         Assert.Equal(DisplayMode.FullLabel, f.CurrentMode);
-        Assert.Equal("x-AB1", ((DataRowView)f.lstLabels.SelectedItem)["name"]);
+        Assert.Equal("AB1", ((DataRowView)f.lstLabels.SelectedItem)["name"]);
         f.btnEdit.PerformClick();
         f.txtCategory.Text = "3";
         f.btnSave.PerformClick();

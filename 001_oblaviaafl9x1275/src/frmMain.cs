@@ -185,9 +185,8 @@ namespace oblavia.afl9x12_75
 		/// </summary>
 		protected override bool testData()
 		{
-			// The pattern is not anchored, so a letter followed by two word characters anywhere in
-			// the text passes. "x-AB1" is accepted and "12" is rejected.
-			Regex r = new Regex(@"[a-zA-Z]\w\w");
+			// The whole id must be letters and digits, at least 3 of them.
+			Regex r = new Regex(@"^[a-zA-Z0-9]{3,}$");
 			if (r.IsMatch(txtEquipmentid.Text))
 			{
 				return true;
