@@ -2,14 +2,8 @@ using System;
 using System.Collections;
 using System.Configuration;
 using System.Drawing;
-using System.Drawing.Printing;
-using System.Linq;
 using System.IO;
 using System.Reflection;
-using System.Windows.Forms;
-using System.Resources;
-using System.CodeDom;
-using Microsoft.CSharp;
 using oblavia.afl9x12_75.Properties;
 
 
@@ -64,8 +58,8 @@ namespace oblavia.afl9x12_75
             // The size is applied after the base fill so record data cannot change it, and it
             // matches DieSize.
             base.fillLabelData(label, record);
-            ((Label) label).Width = 1280;
-            ((Label) label).Height = 880;
+            label.Width = 1280;
+            label.Height = 880;
         }
         
         public MainControl()

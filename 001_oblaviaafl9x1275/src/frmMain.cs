@@ -1,8 +1,6 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Linq;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Text.RegularExpressions;
@@ -38,12 +36,12 @@ namespace oblavia.afl9x12_75
             
             if (!MonoSupport.IsRunningOnMono)
             {
-                pDoc.DefaultPageSettings.Landscape = ((Label)currentLabel).Landscape;
+                pDoc.DefaultPageSettings.Landscape = currentLabel.Landscape;
             }
             // Paper width and height come from the label's Height and Width, so the 1280x880 label
             // gives an 880x1280 page in hundredths of an inch, and the label is drawn turned onto
             // it.
-            pDoc.DefaultPageSettings.PaperSize = new System.Drawing.Printing.PaperSize(mc.ModuleName, ((Label) currentLabel).Height, ((Label) currentLabel).Width);
+            pDoc.DefaultPageSettings.PaperSize = new System.Drawing.Printing.PaperSize(mc.ModuleName, currentLabel.Height, currentLabel.Width);
             pDoc.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.pDoc_PrintPage);
 			gridToolStripMenuItem.CheckedChanged += new EventHandler(this.gridToolStripMenuItem_CheckedChanged);
 			gridToolStripMenuItem.Checked = Settings.Default.blackbarson;
@@ -136,7 +134,7 @@ namespace oblavia.afl9x12_75
 			// Because it is prepended, the offsets act along the label's axes and in page units
 			// before DrawLabel's 2x scale. An XOffset of 10 moves the print 10 units along the
 			// label width, not 20.
-			e.Graphics.TranslateTransform(((IMainControl) mc).XOffset, ((IMainControl) mc).YOffset);
+			e.Graphics.TranslateTransform(mc.XOffset, mc.YOffset);
 			DrawLabel(printLabel, e.Graphics);
             // Cleared after drawing so later on-screen drawing is not treated as a preview.
             m_IsPreview = false;
@@ -191,7 +189,7 @@ namespace oblavia.afl9x12_75
 			{
 				return true;
 			}
-			MessageBox.Show("Equipment name must be an alpha-numeric string of at least 3 characters",((IMainControl)mc).ModuleName, MessageBoxButtons.OK);
+			MessageBox.Show("Equipment name must be an alpha-numeric string of at least 3 characters",mc.ModuleName, MessageBoxButtons.OK);
 			return false;
 		}
 
@@ -204,8 +202,8 @@ namespace oblavia.afl9x12_75
 			// The size is forced after the base builds the label, so the label returned here is
 			// always 1280x880.
 			afl l = base.getLabel();
-			((Label) l).Width = 1280;
-			((Label) l).Height = 880;
+			l.Width = 1280;
+			l.Height = 880;
 			return l;
 		}
 

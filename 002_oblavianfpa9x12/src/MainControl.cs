@@ -56,8 +56,8 @@ namespace oblavia.nfpa9x12
     protected override void fillLabelData(nfpa n, System.Collections.Hashtable label)
     {
       base.fillLabelData(n, label);
-      ((Label)n).Width = 1200;
-      ((Label)n).Height = 900;
+      n.Width = 1200;
+      n.Height = 900;
     }
     #endregion
 
@@ -75,7 +75,7 @@ namespace oblavia.nfpa9x12
       {
         Settings.Default.Save();
       }
-      ((frmMain)m_Form).setFonts(fnt);
+      m_Form.setFonts(fnt);
     }
 
     protected override string getDefaultFont()
