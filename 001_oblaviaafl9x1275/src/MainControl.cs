@@ -58,8 +58,8 @@ namespace oblavia.afl9x12_75
             // The size is applied after the base fill so record data cannot change it, and it
             // matches DieSize.
             base.fillLabelData(label, record);
-            label.Width = 1280;
-            label.Height = 880;
+            label.Width = DieSize.Width;
+            label.Height = DieSize.Height;
         }
         
         public MainControl()

@@ -31,8 +31,8 @@ namespace oblavia.afl9x12_75
 			base.setLanguages(mc.Languages);
 			
             MonoSupport.AssignPreferredPrinter(pDoc.PrinterSettings, Settings.Default.preferredprinter);
-            currentLabel = new afl(1280, 880, true);
-			newLabel = new afl(1280, 880, true);
+            currentLabel = new afl(mc.DieSize.Width, mc.DieSize.Height, true);
+			newLabel = new afl(mc.DieSize.Width, mc.DieSize.Height, true);
             
             if (!MonoSupport.IsRunningOnMono)
             {
@@ -202,8 +202,8 @@ namespace oblavia.afl9x12_75
 			// The size is forced after the base builds the label, so the label returned here is
 			// always 1280x880.
 			afl l = base.getLabel();
-			l.Width = 1280;
-			l.Height = 880;
+			l.Width = mc.DieSize.Width;
+			l.Height = mc.DieSize.Height;
 			return l;
 		}
 

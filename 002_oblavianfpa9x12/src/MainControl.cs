@@ -56,8 +56,8 @@ namespace oblavia.nfpa9x12
     protected override void fillLabelData(nfpa n, System.Collections.Hashtable label)
     {
       base.fillLabelData(n, label);
-      n.Width = 1200;
-      n.Height = 900;
+      n.Width = DieSize.Width;
+      n.Height = DieSize.Height;
     }
     #endregion
 

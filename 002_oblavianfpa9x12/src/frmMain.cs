@@ -40,10 +40,10 @@ namespace oblavia.nfpa9x12
       MonoSupport.AssignPreferredPrinter(
         pDoc.PrinterSettings, Settings.Default.preferredprinter);
 
-      // Label size 1200 x 900 matches DieSize in MainControl, i.e. 9 x 12 inches at 100 units per
+      // The label takes DieSize from MainControl, 1200 x 900, i.e. 9 x 12 inches at 100 units per
       // inch.
-      currentLabel = new nfpa(1200, 900, true);
-      newLabel = new nfpa(1200, 900, true);
+      currentLabel = new nfpa(mc.DieSize.Width, mc.DieSize.Height, true);
+      newLabel = new nfpa(mc.DieSize.Width, mc.DieSize.Height, true);
     }
     #endregion
 
