@@ -45,7 +45,7 @@ namespace oblavia.afl9x12_75
             pDoc.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.pDoc_PrintPage);
 			gridToolStripMenuItem.CheckedChanged += new EventHandler(this.gridToolStripMenuItem_CheckedChanged);
 			gridToolStripMenuItem.Checked = Settings.Default.blackbarson;
-			borderToolStripMenuItem.CheckedChanged += new EventHandler(this.borderToolStripMenuItem_Click);
+			borderToolStripMenuItem.CheckedChanged += new EventHandler(this.borderToolStripMenuItem_CheckedChanged);
 			borderToolStripMenuItem.Checked = Settings.Default.BordersVisible;
 			// Called directly because CheckedChanged fires only when the value actually changes,
 			// so a stored value equal to the item's current state would never reach the handler.
@@ -81,7 +81,7 @@ namespace oblavia.afl9x12_75
 		/// </summary>
 		/// <param name="sender">the checkbox</param>
 		/// <param name="e"></param>
-		private void borderToolStripMenuItem_Click(object sender, EventArgs e)
+		private void borderToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
 		{
 			setBordersVisibility();
 			Settings.Default.BordersVisible = borderToolStripMenuItem.Checked;

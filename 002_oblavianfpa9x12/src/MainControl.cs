@@ -35,13 +35,13 @@ namespace oblavia.nfpa9x12
         Settings.Default.UpgradeRequired = false;
         Settings.Default.SaveXPlat();
       }
-      MainControl mctmp = new MainControl();
+      MainControl mc = new MainControl();
       // The form is created before loadTables, which may need m_Form to be set.
-      m_Form = new frmMain(mctmp);
-      m_Form.setFonts(mctmp.DefaultFont);
+      m_Form = new frmMain(mc);
+      m_Form.setFonts(mc.DefaultFont);
       m_Form.enablePics();
-      mctmp.loadTables();
-      return mctmp;
+      mc.loadTables();
+      return mc;
     }
 
     public MainControl() : base()
@@ -53,11 +53,11 @@ namespace oblavia.nfpa9x12
     /// <summary>
     /// The label size is forced to the 9 x 12 die size whatever the stored label holds.
     /// </summary>
-    protected override void fillLabelData(nfpa n, System.Collections.Hashtable label)
+    protected override void fillLabelData(nfpa label, Hashtable record)
     {
-      base.fillLabelData(n, label);
-      n.Width = DieSize.Width;
-      n.Height = DieSize.Height;
+      base.fillLabelData(label, record);
+      label.Width = DieSize.Width;
+      label.Height = DieSize.Height;
     }
     #endregion
 
